@@ -22,7 +22,7 @@ namespace FrameworkUI
         public void LoadAllMenus(Type menuClassBaseType)
         {
             //打开菜单界面
-            DlgMenuBar dlg = FrameworkUIManager.GetInstance().OpenWnd<DlgMenuBar>(false) as DlgMenuBar;
+            DlgMenuBar dlg = FrameworkUIManager.GetInstance().OpenWnd<DlgMenuBar>(false);
             if (!dlg)
                 return;
 
